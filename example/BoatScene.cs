@@ -140,6 +140,23 @@ public static class BoatScene
         Add<Light>(lights, "CabinLight", 0, 0, 0);
         ParticleSystem rain = Add<ParticleSystem>(null, "Rain", 0, 10, 0);
 
+        // The typewriter desk on the port side, with the message in a bottle beside it. The typewriter
+        // runs before the journal each frame, as the Return of a full line relies on, and the journal
+        // before the player's camera, whose examine turns the blur on after the journal turns it off.
+        GameObject typewriterObject = Make("Typewriter", boat, -2.5f, 1.8f, -1);
+        Typewriter typewriter = typewriterObject.AddComponent<Typewriter>();
+        typewriter.carriage = Make("Carriage", typewriterObject, 0, 0.2f, 0).transform;
+        GameObject paper = Make("TypewriterPaper", typewriterObject, 0, 0.35f, -0.1f);
+        typewriter.paper = paper.transform;
+        GameObject journalObject = Make("Journal", boat, -2.5f, 1.95f, -1);
+        Box(journalObject, zero, new Vector3(0.5f, 0.3f, 0.4f));
+        Journal journal = journalObject.AddComponent<Journal>();
+        journal.menu = menu;
+        journal.ReturnPaper = Sound("Journal/ReturnPaper");
+        journal._journalReticuleType = journalObject.AddComponent<ReticuleType>();
+        journal._journalReticuleType._retType = ReticuleType.retType._retItem;
+        journal._pageLines = new List<int>(new int[10]);
+
         // The player: on Ignore Raycast, its camera 2.1 above its pivot, the pivot 1 above the floor.
         GameObject player = Make("Player", null, 0, 1, 0);
         player.layer = 2;
@@ -248,21 +265,6 @@ public static class BoatScene
         anchor.anchorLeverAsset = Sound("Anchor/Lever");
         anchor.anchorAnim = Add<Animator>(boat, "Anchor", -3, 0, 5);
 
-        // The typewriter desk on the port side, with the message in a bottle beside it. The typewriter
-        // runs before the journal each frame, as the Return of a full line relies on.
-        GameObject typewriterObject = Make("Typewriter", boat, -2.5f, 1.8f, -1);
-        Typewriter typewriter = typewriterObject.AddComponent<Typewriter>();
-        typewriter.carriage = Make("Carriage", typewriterObject, 0, 0.2f, 0).transform;
-        GameObject paper = Make("TypewriterPaper", typewriterObject, 0, 0.35f, -0.1f);
-        typewriter.paper = paper.transform;
-        GameObject journalObject = Make("Journal", boat, -2.5f, 1.95f, -1);
-        Box(journalObject, zero, new Vector3(0.5f, 0.3f, 0.4f));
-        Journal journal = journalObject.AddComponent<Journal>();
-        journal.menu = menu;
-        journal.ReturnPaper = Sound("Journal/ReturnPaper");
-        journal._journalReticuleType = journalObject.AddComponent<ReticuleType>();
-        journal._journalReticuleType._retType = ReticuleType.retType._retItem;
-        journal._pageLines = new List<int>(new int[10]);
         Box(Make("PaperCollider", boat, -2.5f, 2.3f, -0.6f), zero, new Vector3(0.3f, 0.2f, 0.1f));
         GameObject scroll = Make("PaperScroll", boat, -2.5f, 2.3f, -0.6f);
         scroll.tag = "PaperScroll";

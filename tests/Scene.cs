@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +10,17 @@ using Xunit;
 /// <summary>A fresh boat scene with a home folder of its own, driven by the example's commands.</summary>
 public class Scene
 {
-    public readonly string Home = Path.Combine(Path.GetTempPath(), "boat-tests", Guid.NewGuid().ToString("N"));
+    public readonly string Home;
+    readonly StringWriter log = new StringWriter();
 
-    public Scene()
+    /// <summary>A new run; with a home folder given, a later run of the same player.</summary>
+    public Scene(string home = null)
     {
+        Home = home ?? Path.Combine(Path.GetTempPath(), "boat-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Home);
         Environment.SetEnvironmentVariable("HOME", Home);
         Directory.SetCurrentDirectory(Home);
+        Console.SetOut(log);
         Commands.Launch();
     }
 
@@ -30,6 +35,12 @@ public class Scene
     public void Play()
     {
         Run("press Space\nsend FadeCanvas gameState\nframes 1");
+    }
+
+    /// <summary>How many lines the game has logged that contain this text.</summary>
+    public int Logged(string text)
+    {
+        return Regex.Matches(log.ToString(), Regex.Escape(text)).Count;
     }
 
     public GameObject this[string name]
