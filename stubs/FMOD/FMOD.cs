@@ -48,8 +48,7 @@ namespace FMOD
 {
     public enum RESULT
     {
-        OK,
-        ERR_EVENT_NOTFOUND
+        OK
     }
 }
 
@@ -57,8 +56,7 @@ namespace FMOD.Studio
 {
     public enum STOP_MODE
     {
-        ALLOWFADEOUT,
-        IMMEDIATE
+        ALLOWFADEOUT
     }
 
     public struct ATTRIBUTES_3D

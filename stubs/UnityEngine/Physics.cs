@@ -6,9 +6,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>The game pushes bodies with impulses only.</summary>
     public enum ForceMode
     {
-        Force,
         Impulse
     }
 
@@ -112,20 +112,15 @@ namespace UnityEngine
         /// <summary>Spin in radians a second about a world axis.</summary>
         public Vector3 angularVelocity;
 
-        /// <summary>A force in the body's own axes; an impulse adds to the velocity at once (the mass is 1).</summary>
+        /// <summary>An impulse in the body's own axes adds to the velocity at once (the mass is 1).</summary>
         public void AddRelativeForce(Vector3 force, ForceMode mode)
         {
-            velocity += Change(transform.rotation * force, mode);
+            velocity += transform.rotation * force;
         }
 
         public void AddRelativeTorque(Vector3 torque, ForceMode mode)
         {
-            angularVelocity += Change(transform.rotation * torque, mode);
-        }
-
-        static Vector3 Change(Vector3 amount, ForceMode mode)
-        {
-            return mode == ForceMode.Impulse ? amount : amount * Time.deltaTime;
+            angularVelocity += transform.rotation * torque;
         }
     }
 
