@@ -61,7 +61,7 @@ public class PickupTests
         Assert.Equal(new Color(1, 0, 0, 1), Outline(scene));
         scene.Run("press Use\nframes 1");
         Assert.Same(scene["FirstPersonCharacter"].transform, scene["Crate"].transform.parent);
-        scene.Run("look 0 0 3\nframes 3");
+        scene.Run("look BottleWall\nframes 3\nlook 0 0 3\nframes 3");
         Assert.Equal(new Color(0, 1, 0, 1), Outline(scene));
     }
 

@@ -65,7 +65,17 @@ namespace UnityEngine
                 foreach (Routine r in b.routines.ToArray())
                 {
                     if (!r.done && r.lastFrame < frame && Time.time >= r.resumeAt - 1e-4f && !b.destroyed && b.gameObject.activeInHierarchy)
-                        r.Step();
+                    {
+                        try
+                        {
+                            r.Step();
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogError(e);
+                            r.done = true;
+                        }
+                    }
                 }
                 b.routines.RemoveAll(r => r.done);
             }

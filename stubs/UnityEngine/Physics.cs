@@ -309,15 +309,13 @@ namespace UnityEngine
                 Tell(a, b, message, b);
                 Tell(b, a, message, a);
             }
-            // A side that was switched off or destroyed hears nothing; the other side hears the exit.
+            // An overlap also ends when one side is switched off or destroyed.
             foreach ((Collider a, Collider b) in triggers)
             {
                 if (nowTriggers.Contains((a, b)))
                     continue;
-                if (Engine.Live(a))
-                    Tell(a, b, "OnTriggerExit", b);
-                if (Engine.Live(b))
-                    Tell(b, a, "OnTriggerExit", a);
+                Tell(a, b, "OnTriggerExit", b);
+                Tell(b, a, "OnTriggerExit", a);
             }
             foreach ((Collider a, Collider b) in nowContacts)
             {
