@@ -218,13 +218,11 @@ namespace UnityEngine
         public override string name
         {
             get { return gameObject.name; }
-            set { gameObject.name = value; }
         }
 
         public string tag
         {
             get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public T GetComponent<T>() where T : class
@@ -235,11 +233,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : class
         {
             return gameObject.GetComponentInChildren<T>();
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            gameObject.SendMessage(methodName, value);
         }
 
         /// <summary>Called once when the component is added to its object.</summary>

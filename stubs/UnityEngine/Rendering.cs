@@ -121,7 +121,6 @@ namespace UnityEngine
         public Material material
         {
             get { return materials[0]; }
-            set { materials = new[] { value }; }
         }
     }
 
