@@ -70,8 +70,8 @@ public static class BoatScene
 
     /// <summary>
     /// A thing to pick up: its mesh stands on its pivot along local +z (the object is turned -90 about x,
-    /// as the ghost is), the root's MeshCollider is the one ItemCollision switches, and a child's box is
-    /// what rays and the deck meet.
+    /// as the ghost is), the root's MeshCollider is the one ItemCollision switches, and the root's box after
+    /// it is what rays and the deck meet, so PlaceItem puts it back on the ground layer.
     /// </summary>
     static GameObject Pickupable(string name, GameObject parent, float x, float z, float size, bool body)
     {
@@ -93,7 +93,7 @@ public static class BoatScene
         ItemSound sound = item.AddComponent<ItemSound>();
         sound.fmodAsset = Sound("Items/Impact");
         item.AddComponent<ItemInteraction>();
-        Box(Make(name + "Body", item, 0, 0, 0), center, extent);
+        Box(item, center, extent);
         return item;
     }
 

@@ -27,7 +27,6 @@ public class PickupTests
         Assert.Equal(crate.GetComponent<HeldItemPosition>().heldPosition, crate.transform.localPosition);
         Assert.True(crate.GetComponent<Rigidbody>().isKinematic);
         Assert.True(crate.GetComponent<Collider>().isTrigger);
-        Assert.Equal(13, scene["CrateBody"].layer);
         Assert.Equal(1f, scene.Get<UnityEngine.UI.Text>("RightClick").alpha);
 
         scene.Run("look 0 0 3\nframes 30");
@@ -51,6 +50,10 @@ public class PickupTests
 
         scene.Run("look Buoy\ndown Mouse0\naxis Mouse X 1\nframes 3\naxis Mouse X 0\nup Mouse0");
         Assert.Equal(300f, scene["Buoy"].transform.localEulerAngles.y, 2);
+
+        scene.Run("look Crate\npress Use");
+        Assert.Same(scene["FirstPersonCharacter"].transform, crate.transform.parent);
+        Assert.Equal(13, crate.layer);
     }
 
     [Fact]
