@@ -1,6 +1,6 @@
 // Stand-in for FMOD Studio (the game's audio engine), written for this project.
-// It plays no sound: events keep their state so it can be read back, and starts, stops and
-// one-shots are written to the log.
+// It plays no sound: events keep their state so it can be read back, and starts, stops,
+// releases and one-shots are written to the log.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -142,6 +142,7 @@ namespace FMOD.Studio
 
         public RESULT release()
         {
+            Debug.Log("FMOD release " + path);
             return RESULT.OK;
         }
 

@@ -223,7 +223,7 @@ namespace UnityEngine
                 doomed.Add(o);
         }
 
-        static void DestroyNow(Object o)
+        internal static void DestroyNow(Object o)
         {
             if (o.destroyed)
                 return;
@@ -231,8 +231,10 @@ namespace UnityEngine
             if (go != null)
             {
                 List<MonoBehaviour> live = LiveBehaviours(go);
+                List<MonoBehaviour> awoken = Behaviours().FindAll(m => m.awoken && IsUnder(m.transform, go.transform));
                 MarkDestroyed(go);
                 SwitchedOff(live);
+                awoken.ForEach(m => Send(m, "OnDestroy"));
                 go.transform.parent = null;
                 return;
             }
@@ -242,6 +244,8 @@ namespace UnityEngine
             component.gameObject.components.Remove(component);
             components.Remove(component);
             SwitchedOff(wasLive);
+            if (component is MonoBehaviour behaviour && behaviour.awoken)
+                Send(behaviour, "OnDestroy");
         }
 
         static void MarkDestroyed(GameObject go)

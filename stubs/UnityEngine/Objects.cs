@@ -64,6 +64,12 @@ namespace UnityEngine
             Engine.Destroy(obj);
         }
 
+        /// <summary>Takes effect at once.</summary>
+        public static void DestroyImmediate(Object obj)
+        {
+            Engine.DestroyNow(obj);
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             T[] found = FindObjectsOfType<T>();
