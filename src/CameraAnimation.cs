@@ -10,10 +10,13 @@ public class CameraAnimation : MonoBehaviour {
 
     public Vector3 VCubeRotation;
     public Quaternion QCubeRotation;
+
+    Vector3 StartAngles;
     
 	// Use this for initialization
 	void Start ()
     {
+        StartAngles = transform.localEulerAngles;
     }
 	
 	// Update is called once per frame
@@ -21,8 +24,8 @@ public class CameraAnimation : MonoBehaviour {
     {
         VCubeRotation = RockingCube.transform.eulerAngles;
         QCubeRotation = Quaternion.Euler(VCubeRotation);
-        // Adds the cube's world angles to this object's local angles component by component,
-        // instead of multiplying quaternions.
-        transform.rotation = Quaternion.Euler(VCubeRotation + transform.localEulerAngles);
+        // Adds the cube's world angles to this object's starting local angles component by
+        // component, instead of multiplying quaternions.
+        transform.rotation = Quaternion.Euler(VCubeRotation + StartAngles);
     }
 }

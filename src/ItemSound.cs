@@ -35,13 +35,15 @@ public class ItemSound : MonoBehaviour {
 			impact = FMOD_StudioSystem.instance.GetEvent(fmodAsset);
 			impact.getParameter("col_vel", out col_vel);
 			float relativeVelocity = collision.relativeVelocity.magnitude;
-			col_vel.setValue(6);
+			col_vel.setValue(relativeVelocity);
 		
 			Vector3 objectPosition = transform.position;
 			FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes(objectPosition);
 			impact.set3DAttributes(attributes);
 			
 			impact.start();
+			// Released now, the instance is freed once its sound ends.
+			impact.release();
 
 			// Restarting the timer blocks further impacts for the next timeBetweenSounds seconds.
 			timeSinceSound = 0;

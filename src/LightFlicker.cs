@@ -57,4 +57,12 @@ public class LightFlicker : MonoBehaviour
             _flickerTimer.Start();
         }
     }
+
+    void OnDestroy()
+    {
+        if (_flickerTimer != null)
+        {
+            _flickerTimer.Dispose();
+        }
+    }
 }

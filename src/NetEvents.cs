@@ -68,4 +68,11 @@ public class NetEvents : MonoBehaviour {
 		netDrip.Play ();
 	}
 
+	void OnDestroy () {
+		if (NetDripping != null) {
+			NetDripping.stop (FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+			NetDripping.release ();
+		}
+	}
+
 }

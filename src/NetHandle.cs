@@ -128,4 +128,11 @@ public class NetHandle : ToggleUseItem {
 		FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes (networldPosition);
 		netHandleInstance.set3DAttributes (attributes);
 	}
+
+	void OnDestroy() {
+		if (netHandleInstance != null) {
+			netHandleInstance.stop (FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+			netHandleInstance.release ();
+		}
+	}
 }

@@ -419,9 +419,9 @@ public class PlayerInteraction : MonoBehaviour {
 		// objects.
 		ghostItem.layer = 15; // ghost item layer to avoid collision w boxcolliders
 
-		// Destroy takes effect at the end of the frame, so for that frame the ghost has both the
-		// old collider and the new BoxCollider.
-		Destroy(ghostItem.GetComponent<Collider>());
+		// DestroyImmediate removes the old collider at once, so the GetComponent below can't
+		// return it when it is a BoxCollider.
+		DestroyImmediate(ghostItem.GetComponent<Collider>());
 		ghostItem.AddComponent<BoxCollider>();
 
 		BoxCollider ghostBoxCollider = ghostItem.GetComponent<BoxCollider>();
@@ -432,6 +432,8 @@ public class PlayerInteraction : MonoBehaviour {
 		if(ghostItem != null) {
 			Destroy(ghostItem);
 		}
+		surfaceFound = false;
+		canPlace = false;
 	}
 
 

@@ -34,9 +34,8 @@ public class PlayerMovement : MonoBehaviour {
 
 
 	void Update () {
-		// _anchorHandleActive is not in this condition, so it changes sensitivity only when
-		// another flag is also set. When several flags are true, the last matching branch wins.
-		if(_throttleActive  ||  _journalActive  ||  _wheelActive  ||  _winchLeverActive  ||  _netHandleActive ) {
+		// When several flags are true, the last matching branch wins.
+		if(_throttleActive  ||  _journalActive  ||  _wheelActive  ||  _winchLeverActive  ||  _netHandleActive  ||  _anchorHandleActive ) {
 			FirstPersonController.m_WalkSpeed = 0f;
 
 			if(_throttleActive) {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
 public class AnchorTests
@@ -19,6 +20,8 @@ public class AnchorTests
         Assert.Equal(1, scene.Logged("FMOD one-shot event:/Anchor/Lever"));
         Assert.True(scene.Get<Animator>("Anchor").parameters.ContainsKey("DropAnchor"));
         Assert.True(scene.Get<PlayerMovement>("Player")._anchorHandleActive);
+        Assert.Equal(0f, scene.Get<FirstPersonController>("Player").m_WalkSpeed);
+        Assert.Equal(0.25f, scene.Get<FirstPersonController>("Player").cameraSensitivity);
         Assert.Equal(1f, scene.Get<UnityEngine.UI.Text>("AnchorText").alpha);
 
         scene.Run("axis Mouse Y 0\nup Mouse0\nframes 600");

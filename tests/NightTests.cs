@@ -162,7 +162,7 @@ public class NightTests
 
         Assert.True(probe.fogWhileRendering);
         Assert.False(RenderSettings.fog);
-        Assert.Equal(120f, scene["CameraAnimation"].transform.eulerAngles.z, 1);
+        Assert.Equal(2f, scene["CameraAnimation"].transform.eulerAngles.z, 1);
         Assert.Equal(Vector3.zero, scene["HeadCollider"].transform.eulerAngles);
         Assert.InRange(scene["DirtSphereRotate"].transform.eulerAngles.y, 90f, 270f);
         Assert.InRange(scene["DirtSphere"].transform.eulerAngles.y, 0f, 5f);

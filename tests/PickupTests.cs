@@ -69,6 +69,32 @@ public class PickupTests
     }
 
     [Fact]
+    public void GhostOfAnItemWhoseOwnColliderIsABoxIsATrigger()
+    {
+        Scene scene = new Scene();
+        GameObject crate = scene["Crate"];
+        Object.DestroyImmediate(crate.GetComponent<MeshCollider>());
+        GameObject body = new GameObject("CrateBody");
+        body.transform.parent = crate.transform;
+        body.transform.localPosition = new Vector3(0, 0, 0.25f);
+        body.transform.localEulerAngles = Vector3.zero;
+        body.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+        scene.Play();
+        scene.Run("look Crate\npress Use\nlook -1.2 0 2.5\nframes 3");
+        Assert.True(scene["Crate(Clone)"].GetComponent<BoxCollider>().isTrigger);
+        Assert.Equal(new Color(1, 0, 0, 1), Outline(scene));
+    }
+
+    [Fact]
+    public void UseWithTheScrollAfterAPlacementPlacesNothing()
+    {
+        Scene scene = Holding();
+        scene.Run("look 0 0 3\nframes 30\npress Use\nlook PaperCollider\npress Use\nlook 0.5 0 1.5\nframes 2\npress Use");
+        Assert.Same(scene["FirstPersonCharacter"].transform, scene["PaperScroll"].transform.parent);
+        Assert.Equal(0, scene.Logged("Exception"));
+    }
+
+    [Fact]
     public void ExaminedItemTurnsAndGoesBackToTheHand()
     {
         Scene scene = Holding();
