@@ -244,8 +244,6 @@ namespace UnityEngine
             component.gameObject.components.Remove(component);
             components.Remove(component);
             SwitchedOff(wasLive);
-            if (component is MonoBehaviour behaviour && behaviour.awoken)
-                Send(behaviour, "OnDestroy");
         }
 
         static void MarkDestroyed(GameObject go)
