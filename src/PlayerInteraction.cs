@@ -84,7 +84,7 @@ public class PlayerInteraction : MonoBehaviour {
 		ghostControl = gameObject.GetComponent<GhostControl>();
 		ghostItemRotation = ghostControl.newGhostRotation;
 
-		_controller = FindObjectOfType<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>() as UnityStandardAssets.Characters.FirstPerson.FirstPersonController;
+		_controller = FindObjectOfType<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
 
 		examineText = GameObject.Find("RightClick").GetComponent<UnityEngine.UI.Text>();
 		rotateText = GameObject.Find("Rotation").GetComponent<UnityEngine.UI.Text>();
@@ -103,7 +103,7 @@ public class PlayerInteraction : MonoBehaviour {
 
 		menu = GameObject.Find("Menu").GetComponent<Menu>();
 
-		_journal = FindObjectOfType<Journal>() as Journal;
+		_journal = FindObjectOfType<Journal>();
 	}
 	
 
@@ -367,7 +367,7 @@ public class PlayerInteraction : MonoBehaviour {
 	/// </summary>
 	void CreateGhost(GameObject item) {
 		Vector3 ghostSpawnPos = new Vector3(0.0f, -1000.0f, 0.0f);
-		ghostItem = Instantiate(item, ghostSpawnPos, Quaternion.identity) as GameObject;
+		ghostItem = Instantiate(item, ghostSpawnPos, Quaternion.identity);
 
 		ItemCollision ghostCollider = ghostItem.GetComponent<ItemCollision>();
 		ghostCollider.isGhost = true;

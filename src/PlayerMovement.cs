@@ -29,7 +29,7 @@ public class PlayerMovement : MonoBehaviour {
 	UnityStandardAssets.Characters.FirstPerson.FirstPersonController FirstPersonController;
 
 	void Start () {
-		FirstPersonController = FindObjectOfType<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>() as UnityStandardAssets.Characters.FirstPerson.FirstPersonController;
+		FirstPersonController = FindObjectOfType<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
 	}
 
 

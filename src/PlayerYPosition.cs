@@ -14,7 +14,7 @@ public class PlayerYPosition : MonoBehaviour {
 
     {
 
-        SnapshotControl = FindObjectOfType<SnapshotControl>() as SnapshotControl;
+        SnapshotControl = FindObjectOfType<SnapshotControl>();
 
     }
     void Update ()

@@ -35,7 +35,7 @@ public class QualityAutomator : MonoBehaviour {
 	void Start () {
 		// GetUpperBound(0) is the last index, so with six quality names maxQualityLevel is 5.
 		maxQualityLevel = QualitySettings.names.GetUpperBound(0);
-		menu = FindObjectOfType<Menu>() as Menu;
+		menu = FindObjectOfType<Menu>();
 
 		QualityLevel = QualitySettings.names.GetUpperBound(0);
 	}
