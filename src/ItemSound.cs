@@ -37,8 +37,7 @@ public class ItemSound : MonoBehaviour {
 			float relativeVelocity = collision.relativeVelocity.magnitude;
 			col_vel.setValue(relativeVelocity);
 		
-			Vector3 objectPosition = transform.position;
-			FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes(objectPosition);
+			FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes(transform.position);
 			impact.set3DAttributes(attributes);
 			
 			impact.start();

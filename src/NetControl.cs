@@ -126,8 +126,7 @@ public class NetControl : MonoBehaviour {
          for (int i = Objects.Count - 1; i > -1; i--) {
             if (savedData[i] == true) {
                Debug.Log("<color=cyan> Already had so removing" + Objects[i].name + " </color>");
-               GameObject objectToRemove = Objects[i];
-               _availableObjects.Remove(objectToRemove);
+               _availableObjects.Remove(Objects[i]);
             }
          }
       }

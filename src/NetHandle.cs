@@ -57,8 +57,7 @@ public class NetHandle : ToggleUseItem {
 			// clamped to 0..1, and drives the speed parameter.
 			dragTimer = Mathf.Clamp (dragTimer, 0, 1);
 
-			Vector3 netArmPosition = netArmPole.transform.position;
-			FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes (netArmPosition);
+			FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes (netArmPole.transform.position);
 			netHandleInstance.set3DAttributes (attributes);
 
 			float mouseX = Input.GetAxis ("Mouse X") * pullStrengh;
@@ -124,8 +123,7 @@ public class NetHandle : ToggleUseItem {
 	void Sound() {
 		prm_speed.setValue (dragTimer);
 
-		Vector3 networldPosition = transform.position;
-		FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes (networldPosition);
+		FMOD.Studio.ATTRIBUTES_3D attributes = FMOD.Studio.UnityUtil.to3DAttributes (transform.position);
 		netHandleInstance.set3DAttributes (attributes);
 	}
 

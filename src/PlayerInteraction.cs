@@ -220,13 +220,11 @@ public class PlayerInteraction : MonoBehaviour {
 
 				if(hit.transform.tag == "Pickupable"  &&  heldItem == null) {
 					Debug.Log("Trying to pickup = " + hit.transform.name);
-					GameObject item = hit.transform.gameObject;
-					PickupItem(item);
+					PickupItem(hit.transform.gameObject);
 				}
 
 				if(hit.transform.name == "PaperCollider"  &&  heldItem == null  &&  !_journal._bActive) {
 					Debug.Log("Trying to pickup = " + hit.transform.name);
-					GameObject item = hit.transform.gameObject;
 					PaperScroll.SetActive(true);
 					PickupScrollOrBottle(PaperScroll);
 				}
@@ -234,7 +232,6 @@ public class PlayerInteraction : MonoBehaviour {
 
 				if(hit.transform.name == "BottleMessage"  &&  heldItem == null  &&  CanPickupBottle) {
 					Debug.Log("Trying to pickup = " + hit.transform.name);
-					GameObject item = hit.transform.gameObject;
 					PickupScrollOrBottle(MessageBottle);
 				}
 			}
@@ -330,9 +327,7 @@ public class PlayerInteraction : MonoBehaviour {
 	void PlaceGhost(Vector3 hitPoint) {
 		ItemCollision ghostCollider = ghostItem.GetComponent<ItemCollision>();
 
-		// colliderYPos is computed but not used; the ghost sits at a fixed 0.05 above the hit
-		// point.
-		float colliderYPos = ghostItem.GetComponent<Collider>().bounds.size.y * .55f;
+		// The ghost sits at a fixed 0.05 above the hit point.
 		Vector3 sizeHeight = new Vector3(0.0f, .05f, 0.0f);
 		ghostItem.transform.position = hitPoint + sizeHeight;
 		ghostItem.transform.eulerAngles = ghostItemRotation;
@@ -451,8 +446,6 @@ public class PlayerInteraction : MonoBehaviour {
 				// Parenting to the boat makes the placed item move with the deck.
 				heldItem.transform.parent = Boat.transform;
 
-				float colliderHeight = ghostItem.GetComponent<Collider>().bounds.size.y * .5f;
-				Vector3 sizeHeight = new Vector3(0.0f, colliderHeight, 0.0f);
 				heldItem.transform.position = placeItemPos;
 
 				// The item takes the ghost's rotation, not its own held rotation.
