@@ -67,9 +67,9 @@ public class DayNightCycle : MonoBehaviour {
     #region Fog Variables
     public bool RenderFog;
 
-    Color duskFogColor = new Vector4(0.17f, 0.09f, 0.09f, 1.0f);
-    Color midnightFogColor = new Vector4(0.0f, 0.0f, 0.0f, 1.0f);
-    Color dawnFogColor = new Vector4(0.17f, 0.12f, 0.09f, 1.0f);
+    Color duskFogColor = new Color(0.17f, 0.09f, 0.09f, 1.0f);
+    Color midnightFogColor = new Color(0.0f, 0.0f, 0.0f, 1.0f);
+    Color dawnFogColor = new Color(0.17f, 0.12f, 0.09f, 1.0f);
     #endregion
 
 	// Use this for initialization

@@ -69,27 +69,6 @@ namespace UnityEngine
         }
     }
 
-    public struct Vector4
-    {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
-
-        public Vector4(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
-        public static implicit operator Color(Vector4 v)
-        {
-            return new Color(v.x, v.y, v.z, v.w);
-        }
-    }
-
     /// <summary>Rotation as a unit quaternion; Euler angles follow Unity's order (z, then x, then y).</summary>
     public struct Quaternion
     {
