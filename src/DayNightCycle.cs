@@ -112,8 +112,8 @@ public class DayNightCycle : MonoBehaviour {
 
         // The dusk sun turns over the first third. The dawn sun waits two thirds, then turns over
         // the last third. The moon turns across the whole night. All three are linear.
-        iTween.RotateTo(duskSunRotator, iTween.Hash("x", duskRunRotatorRotation, "time", nightLengthSeconds/3, "easeType", "linear"));
-        iTween.RotateTo(dawnSunRotator, iTween.Hash("x", dawnSunRotatorRotation, "time", nightLengthSeconds / 3, "easeType", "linear", "delay", nightLengthSeconds / 3*2));
+        iTween.RotateTo(duskSunRotator, iTween.Hash("x", duskRunRotatorRotation, "time", nightPhaseLength, "easeType", "linear"));
+        iTween.RotateTo(dawnSunRotator, iTween.Hash("x", dawnSunRotatorRotation, "time", nightPhaseLength, "easeType", "linear", "delay", nightPhaseLength*2));
 
         iTween.RotateTo(moonRotator, iTween.Hash("x", moonRotatorRotation, "time", nightLengthSeconds, "easeType", "linear"));
     }
@@ -161,7 +161,7 @@ public class DayNightCycle : MonoBehaviour {
 
         // In the last third the factor falls from 1 to 0, moving from midnight values to dawn
         // values.
-        if(timeUntilDawn < nightLengthSeconds / 3)
+        if(timeUntilDawn < nightPhaseLength)
         {
             dawnPhaseLength -= Time.deltaTime * 1;
 
@@ -220,7 +220,7 @@ public class DayNightCycle : MonoBehaviour {
             RenderSettings.fogColor = Color.Lerp(dawnFogColor, midnightFogColor, dawnPhaseLength / nightPhaseLength);
         }
 
-        if(timeUntilDawn > nightLengthSeconds / 3 && timeUntilDawn < nightLengthSeconds / (3.0f / 2.0f))         //Average Day
+        if(timeUntilDawn > nightPhaseLength && timeUntilDawn < nightLengthSeconds / (3.0f / 2.0f))         //Average Day
         {
         }
 
