@@ -357,7 +357,7 @@ public class Journal : MonoBehaviour
 
     private void CreateDirectory()
     {
-        bool exists = System.IO.Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/TRAWL/");
+        bool exists = System.IO.Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/TRAWL/");
 
         if (!exists)
         {

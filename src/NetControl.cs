@@ -208,7 +208,7 @@ public class NetControl : MonoBehaviour {
 			FMOD_StudioSystem.instance.PlayOneShot (HandleBounce, NetArmPoleHandle.transform.position);
 			iTween.RotateTo (
 				NetArmPoleHandle, iTween.Hash (
-					"y", -0,
+					"y", 0,
 					"speed", 50,
 					"isLocal", true,
 					"easeType", "easeOutBounce"));
