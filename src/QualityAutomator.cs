@@ -37,7 +37,7 @@ public class QualityAutomator : MonoBehaviour {
 		maxQualityLevel = QualitySettings.names.GetUpperBound(0);
 		menu = FindObjectOfType<Menu>();
 
-		QualityLevel = QualitySettings.names.GetUpperBound(0);
+		QualityLevel = maxQualityLevel;
 	}
 	
 	void Update () {
